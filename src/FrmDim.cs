@@ -87,9 +87,9 @@ namespace DimTest
                         this.Opacity = DimOpacity;
                     break;                    
                 case States.stateHide:
+                    this.Opacity = 0;
                     if (IsMouseOver)
                     {
-                        this.Opacity = 0;
                         // Moving over the hidden overlay cancels any pending redim, so the delay
                         // restarts once the pointer leaves.
                         this.tmrMouse.Enabled = false;
