@@ -47,8 +47,8 @@ namespace DimTest
             // from the next tick.
             long progress = tmrDelta.Update();
             Rectangle clientRect = this.ClientRectangle;
-            // Client coordinates are taken as screen offsets from Location, which ignores any
-            // border or title bar.
+            // Client coordinates are taken as screen offsets from Location; the overlay has no
+            // border or title bar, so its client area is the whole window.
             IsMouseOver = clientRect.Contains(
                 Control.MousePosition.X - this.Location.X,
                 Control.MousePosition.Y - this.Location.Y);

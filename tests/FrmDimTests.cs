@@ -98,16 +98,29 @@ namespace DimTest.Tests
         }
 
         [Fact]
-        public void DisabledOverlayNeverDims()
+        public void DisabledOverlayNeverDimsAndStaysTransparent()
         {
             using (FrmDim frm = ShowOverlay(false, Away))
             {
+                Assert.Equal(0, frm.Opacity);
                 Assert.True(WaitFor(() => frm.state != FrmDim.States.stateInit));
                 WaitFor(() =>
                 {
                     Assert.Equal(FrmDim.States.stateHide, frm.state);
+                    Assert.Equal(0, frm.Opacity);
                     return false;
                 }, 1);
+            }
+        }
+
+        [Fact]
+        public void PointerOnTheBottomRowCountsAsOverTheOverlay()
+        {
+            using (FrmDim frm = ShowOverlay(true, new Point(100, 199)))
+            {
+                Assert.True(WaitFor(() => frm.state != FrmDim.States.stateInit));
+                Assert.Equal(FrmDim.States.stateHide, frm.state);
+                Assert.False(frm.tmrMouse.Enabled);
             }
         }
     }
