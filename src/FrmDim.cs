@@ -114,11 +114,13 @@ namespace DimTest
             state = States.stateFadeIn;
             tmrDelta.Init(350);
             this.BringToFront();
+            tmrMouse.Enabled = false;
         }
         public void ForceHide()
         {
             state = States.stateFadeOut;
             tmrDelta.Init(350);
+            tmrMouse.Enabled = false;
         }
         private void FrmDim_MouseEnter(object sender, EventArgs e)
         {
