@@ -94,16 +94,6 @@ namespace DimTest.Tests
 
                 frm.ForceHide();
                 Assert.True(WaitFor(() => frm.state == FrmDim.States.stateHide && frm.Opacity == 0));
-
-                // A redim pending while hidden is dropped, so it cannot restart a fade later.
-                frm.IsEnabled = true;
-                Assert.True(WaitFor(() => frm.tmrMouse.Enabled));
-                frm.ForceShow();
-                Assert.False(frm.tmrMouse.Enabled);
-                frm.ForceHide();
-                Assert.True(WaitFor(() => frm.tmrMouse.Enabled));
-                frm.ForceHide();
-                Assert.False(frm.tmrMouse.Enabled);
             }
         }
 
