@@ -21,7 +21,6 @@ namespace DimTest
         public long Update()
         {
             long progress = 0;
-            long result = 0;
 
             // Before Init with a positive duration, progress stays 0 and finished never sets.
             if (start > 0 && duration > 0)
@@ -35,10 +34,9 @@ namespace DimTest
                 {
                     finished = true;
                 }
-                result = progress;
             }
 
-            return result;
+            return progress;
         }
         public void Restart()
         {

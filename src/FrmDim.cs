@@ -46,10 +46,9 @@ namespace DimTest
             // Update runs before the switch, so a fade started this tick uses its progress only
             // from the next tick.
             long progress = tmrDelta.Update();
-            Rectangle clientRect = this.ClientRectangle;
             // Client coordinates are taken as screen offsets from Location; the overlay has no
             // border or title bar, so its client area is the whole window.
-            IsMouseOver = clientRect.Contains(
+            IsMouseOver = this.ClientRectangle.Contains(
                 Control.MousePosition.X - this.Location.X,
                 Control.MousePosition.Y - this.Location.Y);
 
